@@ -24,12 +24,14 @@ namespace NinjaTrader.NinjaScript.Indicators
 		protected override void OnBarUpdate()
 		{
 			int count = Math.Min(period, CurrentBar + 1);
-			double average = 0;
+			double sum = 0;
 			for (int barsAgo = 0; barsAgo < count; barsAgo++)
-				average += TypicalPrice(barsAgo) / count;
+				sum += TypicalPrice(barsAgo);
+			double average = sum / count;
 			double deviation = 0;
 			for (int barsAgo = 0; barsAgo < count; barsAgo++)
-				deviation += Math.Abs(TypicalPrice(barsAgo) - average) / count;
+				deviation += Math.Abs(TypicalPrice(barsAgo) - average);
+			deviation /= count;
 			Values[0][0] = deviation == 0 ? 0 : (TypicalPrice(0) - average) / (0.015 * deviation);
 		}
 

@@ -34,6 +34,7 @@ namespace NinjaTrader.NinjaScript.Indicators
 		internal string LicenseVendor;
 		internal string LicenseProduct;
 
+		[XmlIgnore]
 		public State State { get; private set; }
 		public string Name { get; set; }
 		public string Description { get; set; }
@@ -63,6 +64,7 @@ namespace NinjaTrader.NinjaScript.Indicators
 		[XmlIgnore]
 		public List<Series<Brush>> PlotBrushes { get; } = new List<Series<Brush>>();
 
+		[XmlIgnore]
 		public int BarsInProgress { get; private set; }
 		public int CurrentBar { get { return Time.Data.Count - 1; } }
 		public bool IsFirstTickOfBar { get { return true; } }
@@ -70,6 +72,7 @@ namespace NinjaTrader.NinjaScript.Indicators
 		public Series<double> Low { get { return BarsArray[BarsInProgress].Low; } }
 		public Series<double> Close { get { return BarsArray[BarsInProgress].Close; } }
 		public Series<DateTime> Time { get { return BarsArray[BarsInProgress].Time; } }
+		[XmlIgnore]
 		public Instrument Instrument { get; internal set; }
 		public double TickSize { get { return Instrument.MasterInstrument.TickSize; } }
 
