@@ -80,17 +80,17 @@ public class ScriptTests
 	[Fact]
 	public void MeldaLiaZonesMarkWeakeningAndReversal()
 	{
-		MeldaLia script = new MeldaLia { ZoneOfInterest = true };
+		MeldaLia script = new MeldaLia { ZoneOfInterest = true, ZoneOpacity = 40 };
 		ChartHost chart = Run(script, Swing);
 		// Bar 21 (high 115, low 105) falls from 467 to 322: 25% to 40% of the range down from the high.
 		DrawingObject weakening = chart.DrawObjects["Trig21"];
-		Assert.Equal(("Rectangle", true), (weakening.Kind, weakening.IsOnPricePanel));
+		Assert.Equal(("Rectangle", true, 40), (weakening.Kind, weakening.IsOnPricePanel, weakening.AreaOpacity));
 		Assert.Same(script.ZoneWeakeningColor, weakening.AreaBrush);
 		Assert.Equal(new[] { 112.5, 111 }, weakening.Anchors.Select(anchor => anchor.Price));
 		Assert.Equal(new[] { Swing[104].Time, Swing[109].Time }, weakening.Anchors.Select(anchor => anchor.Time));
 		// Bar 23 is the first back between 0 and 100 after high energy; bar 24 draws none.
 		DrawingObject reversal = chart.DrawObjects["Trig23"];
-		Assert.Same(script.ZoneReversalColor, reversal.AreaBrush);
+		Assert.Equal((script.ZoneReversalColor, 40), (reversal.AreaBrush, reversal.AreaOpacity));
 		Assert.Equal(new[] { 106.5, 105 }, reversal.Anchors.Select(anchor => anchor.Price));
 		Assert.False(chart.DrawObjects.ContainsKey("Trig24"));
 

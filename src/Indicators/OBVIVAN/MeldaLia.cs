@@ -114,7 +114,7 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN {
 						if (bZoneOfInterest) {
 							// Zone spans 25% to 40% of the bar range down from the high. Example:
 							// high 110, low 100 gives 107.5 to 106.
-							Draw.Rectangle(this, "Trig" + CurrentBar.ToString(), false, Time[1], High[0] - (High[0] - Low[0]) * 0.25, Time[0], High[0] - (High[0] - Low[0]) * 0.4, pZoneWeakeningColor, pZoneWeakeningColor, 10);
+							Draw.Rectangle(this, "Trig" + CurrentBar.ToString(), false, Time[1], High[0] - (High[0] - Low[0]) * 0.25, Time[0], High[0] - (High[0] - Low[0]) * 0.4, pZoneWeakeningColor, pZoneWeakeningColor, nZoneOpacity);
 						}
 						DrawOnPricePanel	= false;
 					}
@@ -128,7 +128,7 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN {
 						DrawOnPricePanel	= true;
 						// The tag uses the bar number, so redrawing on the same bar replaces the
 						// zone instead of adding another.
-						Draw.Rectangle(this, "Trig" + CurrentBar.ToString(), false, Time[1], High[0] - (High[0] - Low[0]) * 0.25, Time[0], High[0] - (High[0] - Low[0]) * 0.4, pZoneReversalColor, pZoneReversalColor, 10);
+						Draw.Rectangle(this, "Trig" + CurrentBar.ToString(), false, Time[1], High[0] - (High[0] - Low[0]) * 0.25, Time[0], High[0] - (High[0] - Low[0]) * 0.4, pZoneReversalColor, pZoneReversalColor, nZoneOpacity);
 						bEnergyHit			= false;
 						DrawOnPricePanel	= false;
 					}
@@ -136,7 +136,7 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN {
 						DrawOnPricePanel	= true;
 						// Mirror of the upper zone, measured up from the low. Example: high 110,
 						// low 100 gives 102.5 to 104.
-						Draw.Rectangle(this, "Trig" + CurrentBar.ToString(), false, Time[1], (High[0] - Low[0]) * 0.25 + Low[0], Time[0], Low[0] + (High[0] - Low[0]) * 0.4, pZoneReversalColor, pZoneReversalColor, 10);
+						Draw.Rectangle(this, "Trig" + CurrentBar.ToString(), false, Time[1], (High[0] - Low[0]) * 0.25 + Low[0], Time[0], Low[0] + (High[0] - Low[0]) * 0.4, pZoneReversalColor, pZoneReversalColor, nZoneOpacity);
 						bEnergyHit			= false;
 						DrawOnPricePanel	= false;
 					}
@@ -157,7 +157,7 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN {
 						
 						DrawOnPricePanel	= true;
 						if (bZoneOfInterest) {
-							Draw.Rectangle(this, "Trig" + CurrentBar.ToString(), false, Time[1], (High[0] - Low[0]) * 0.25 + Low[0], Time[0], Low[0] + (High[0] - Low[0]) * 0.4, pZoneWeakeningColor, pZoneWeakeningColor, 10);
+							Draw.Rectangle(this, "Trig" + CurrentBar.ToString(), false, Time[1], (High[0] - Low[0]) * 0.25 + Low[0], Time[0], Low[0] + (High[0] - Low[0]) * 0.4, pZoneWeakeningColor, pZoneWeakeningColor, nZoneOpacity);
 						}
 						DrawOnPricePanel	= false;
 					}
@@ -169,13 +169,13 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN {
 					// reversal zone below can be drawn.
 					if (SCCI[0] > 0 && bZoneOfInterest && bEnergyHit) {
 						DrawOnPricePanel	= true;
-						Draw.Rectangle(this, "Trig" + CurrentBar.ToString(), false, Time[1], High[0] - (High[0] - Low[0]) * 0.25, Time[0], High[0] - (High[0] - Low[0]) * 0.4, pZoneReversalColor, pZoneReversalColor, 10);
+						Draw.Rectangle(this, "Trig" + CurrentBar.ToString(), false, Time[1], High[0] - (High[0] - Low[0]) * 0.25, Time[0], High[0] - (High[0] - Low[0]) * 0.4, pZoneReversalColor, pZoneReversalColor, nZoneOpacity);
 						bEnergyHit			= false;
 						DrawOnPricePanel	= false;
 					}
 					if (SCCI[0] < 0 && bZoneOfInterest && bEnergyHit) {
 						DrawOnPricePanel	= true;
-						Draw.Rectangle(this, "Trig" + CurrentBar.ToString(), false, Time[1], (High[0] - Low[0]) * 0.25 + Low[0], Time[0], Low[0] + (High[0] - Low[0]) * 0.4, pZoneReversalColor, pZoneReversalColor, 10);
+						Draw.Rectangle(this, "Trig" + CurrentBar.ToString(), false, Time[1], (High[0] - Low[0]) * 0.25 + Low[0], Time[0], Low[0] + (High[0] - Low[0]) * 0.4, pZoneReversalColor, pZoneReversalColor, nZoneOpacity);
 						bEnergyHit			= false;
 						DrawOnPricePanel	= false;
 					}
