@@ -1,5 +1,4 @@
-// Stand-in for the NinjaTrader 8 instrument of a chart: its tick size and tick rounding.
-using System;
+// Stand-in for the NinjaTrader 8 instrument of a chart: its tick size.
 
 namespace NinjaTrader.Cbi
 {
@@ -21,13 +20,5 @@ namespace NinjaTrader.Cbi
 		}
 
 		public double TickSize { get; private set; }
-
-		/// <summary>
-		/// Rounds to the nearest multiple of the tick size.
-		/// </summary>
-		public double RoundToTickSize(double value)
-		{
-			return Math.Round(value / TickSize, MidpointRounding.AwayFromZero) * TickSize;
-		}
 	}
 }

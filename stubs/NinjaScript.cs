@@ -2,6 +2,7 @@
 // plots, the bars being processed, and the host's services (CCI, MACD, sound, licence).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Media;
 using System.Xml.Serialization;
 using NinjaTrader.Cbi;
@@ -29,7 +30,7 @@ namespace NinjaTrader.NinjaScript.Indicators
 	public class Indicator
 	{
 		internal readonly List<Bars> BarsArray = new List<Bars>();
-		private readonly List<Indicator> hostedIndicators = new List<Indicator>();
+		private readonly List<(Indicator indicator, int series)> hostedIndicators = new List<(Indicator, int)>();
 		internal ChartHost Chart;
 		internal string LicenseVendor;
 		internal string LicenseProduct;
@@ -72,6 +73,8 @@ namespace NinjaTrader.NinjaScript.Indicators
 		public Series<double> Low { get { return BarsArray[BarsInProgress].Low; } }
 		public Series<double> Close { get { return BarsArray[BarsInProgress].Close; } }
 		public Series<DateTime> Time { get { return BarsArray[BarsInProgress].Time; } }
+		[XmlIgnore]
+		public Series<double>[] Closes { get { return BarsArray.Select(bars => bars.Close).ToArray(); } }
 		[XmlIgnore]
 		public Instrument Instrument { get; internal set; }
 		public double TickSize { get { return Instrument.MasterInstrument.TickSize; } }
@@ -117,19 +120,19 @@ namespace NinjaTrader.NinjaScript.Indicators
 
 		protected CCI CCI(int period)
 		{
-			return Hosted(new CCI(period));
+			return Hosted(new CCI(period), 0);
 		}
 
-		protected MACD MACD(int fast, int slow, int smooth)
+		protected MACD MACD(Series<double> input, int fast, int slow, int smooth)
 		{
-			return Hosted(new MACD(fast, slow, smooth));
+			return Hosted(new MACD(fast, slow, smooth), BarsArray.FindIndex(bars => bars.Close == input));
 		}
 
-		// The host's own indicators run on this script's primary series, ahead of the script.
-		private T Hosted<T>(T indicator) where T : Indicator
+		// The host's own indicators run on one of this script's series, ahead of the script.
+		private T Hosted<T>(T indicator, int series) where T : Indicator
 		{
-			indicator.BarsArray.Add(new Bars(BarsArray[0].Type, BarsArray[0].Value));
-			hostedIndicators.Add(indicator);
+			indicator.BarsArray.Add(new Bars(BarsArray[series].Type, BarsArray[series].Value));
+			hostedIndicators.Add((indicator, series));
 			return indicator;
 		}
 
@@ -148,9 +151,10 @@ namespace NinjaTrader.NinjaScript.Indicators
 					plot.Data.Add(plot.Data.Count > 0 ? plot[0] : 0);
 				foreach (Series<Brush> brushes in PlotBrushes)
 					brushes.Data.Add(null);
-				foreach (Indicator indicator in hostedIndicators)
-					indicator.Update(0, bar);
 			}
+			foreach (var (indicator, input) in hostedIndicators)
+				if (input == series)
+					indicator.Update(0, bar);
 			BarsInProgress = series;
 			OnBarUpdate();
 		}

@@ -19,7 +19,8 @@ public class ScriptTests
 {
 	// Five-minute bars, each of five one-minute bars from 09:01 on, high and low 5 around the close.
 	// The CCI (14) swings: bar 18 -467, 19 -233, 20 467, 21 322, 22 164, 23 52, 24 -42, 25 -122,
-	// 26 -145, 27 -110, 28 -65. The MACD crosses its average up on bar 20 and down on bar 25.
+	// 26 -145, 27 -110, 28 -65. The MACD of the one-minute closes crosses its average up on minute
+	// bar 100 (10:41), down on 114 (10:55) and up again on 138 (11:19).
 	private static readonly List<Bar> Swing = Minutes(Enumerable.Repeat(100.0, 18).Concat(new[] { 99.0, 99, 105, 110, 108, 104, 100, 96, 94, 95, 97 }).ToArray());
 
 	private static List<Bar> Minutes(params double[] closes)
@@ -102,20 +103,19 @@ public class ScriptTests
 	{
 		MeldaLia script = new MeldaLia { DisplayTransition = true, PlayTransitionSound = true, sTransitionSound = "alert.wav", TransitionLineThickness = 2, TransitionLineStlye = DashStyleHelper.Dash };
 		ChartHost chart = Run(script, Swing);
-		// The crosses show on the one-minute bars 104 (10:45) and 129 (11:10); the four one-minute
-		// bars after each see the same cross and draw nothing more.
-		Assert.Equal(new[] { "aUp104", "aUp129" }, chart.DrawObjects.Where(drawing => drawing.Value.Kind.StartsWith("Arrow")).Select(drawing => drawing.Key).OrderBy(tag => tag));
-		DrawingObject up = chart.DrawObjects["aUp104"];
-		DrawingObject down = chart.DrawObjects["aUp129"];
-		Assert.Equal(("ArrowUp", Swing[104].Low, true), (up.Kind, up.Anchors[0].Price, up.IsOnPricePanel));
-		Assert.Equal(("ArrowDown", Swing[129].High), (down.Kind, down.Anchors[0].Price));
+		// Each cross shows on its own one-minute bar, two of them inside the Minute 5 bars 20 and 22.
+		Assert.Equal(new[] { "aUp100", "aUp114", "aUp138" }, chart.DrawObjects.Where(drawing => drawing.Value.Kind.StartsWith("Arrow")).Select(drawing => drawing.Key).OrderBy(tag => tag));
+		DrawingObject up = chart.DrawObjects["aUp100"];
+		DrawingObject down = chart.DrawObjects["aUp114"];
+		Assert.Equal(("ArrowUp", Swing[100].Low, true), (up.Kind, up.Anchors[0].Price, up.IsOnPricePanel));
+		Assert.Equal(("ArrowDown", Swing[114].High), (down.Kind, down.Anchors[0].Price));
 		Assert.Same(script.TransitionUpColor, up.Brush);
 		Assert.Same(script.TransitionDownColor, down.Brush);
-		DrawingObject line = chart.DrawObjects["aUp2104"];
+		DrawingObject line = chart.DrawObjects["aUp2100"];
 		Assert.Equal(new[] { 105.0, 105 }, line.Anchors.Select(anchor => anchor.Price));
-		Assert.Equal(new[] { Swing[104].Time, Swing[109].Time }, line.Anchors.Select(anchor => anchor.Time));
+		Assert.Equal(new[] { Swing[100].Time, Swing[105].Time }, line.Anchors.Select(anchor => anchor.Time));
 		Assert.Equal((DashStyleHelper.Dash, 2), (line.DashStyle, line.Width));
-		Assert.Equal(new[] { "alert.wav", "alert.wav" }, chart.SoundsPlayed);
+		Assert.Equal(new[] { "alert.wav", "alert.wav", "alert.wav" }, chart.SoundsPlayed);
 
 		Assert.Empty(Run(new MeldaLia { DisplayTransition = true, sTransitionSound = "alert.wav" }, Swing).SoundsPlayed);
 	}
@@ -134,7 +134,7 @@ public class ScriptTests
 		Assert.Equal((Brushes.Violet, 30), (chart.DrawObjects["UB"].AreaBrush, chart.DrawObjects["UB"].AreaOpacity));
 		Assert.Same(Brushes.Pink, chart.DrawObjects["LB"].AreaBrush);
 		Assert.Equal(new[] { 109, 101, 105.0 }, tags.Skip(2).Take(3).Select(tag => chart.DrawObjects[tag].Anchors[0].Price));
-		Assert.Equal(new[] { "16", "5.5" }, tags.Skip(5).Select(tag => chart.DrawObjects[tag].Text));
+		Assert.Equal(new[] { "16", "6" }, tags.Skip(5).Select(tag => chart.DrawObjects[tag].Text));
 		Assert.Equal(new Brush[] { Brushes.Violet, Brushes.Violet, Brushes.Pink, Brushes.Pink }, script.Plots.Select(plot => plot.Brush));
 		Assert.All(script.Plots, plot => Assert.Equal(3, plot.Width));
 	}

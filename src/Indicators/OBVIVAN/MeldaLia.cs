@@ -75,7 +75,7 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN {
 			}
 			else if (State == State.DataLoaded) {
 				SCCI						= CCI(14);
-				sMacd						= MACD(12, 26, 9);
+				sMacd						= MACD(Closes[1], 12, 26, 9);
 			}
 		}
 

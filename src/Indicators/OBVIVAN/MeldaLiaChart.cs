@@ -106,9 +106,8 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN {
 				// The midpoint between the inner edges LBL and UBT is also the midpoint of the
 				// bar, so 105 in the example.
 				double dCenterLine	= (dLBL + dUBT) / 2;
-				// Distance from the center to UBT, in ticks: 4 points at a 0.25 tick is 16.
-				// RoundToTickSize is applied to a tick count, not a price.
-				double dDiff		= Instrument.MasterInstrument.RoundToTickSize((dUBT - dCenterLine) / TickSize);
+				// Distance from the center to UBT, in whole ticks: 4 points at a 0.25 tick is 16.
+				double dDiff		= Math.Round((dUBT - dCenterLine) / TickSize, MidpointRounding.AwayFromZero);
 
 				UBT[0]		= dUBT;
 				UBL[0]		= dUBL;
@@ -125,8 +124,8 @@ namespace NinjaTrader.NinjaScript.Indicators.OBVIVAN {
 				Draw.Line(this, "l3", 0, dCenterLine, -5, dCenterLine, pUpperBandColor);
 				Draw.Text(this, "tics", dDiff.ToString(), -6, dCenterLine);
 				// Mean band offset in ticks: (1 + 1.8) / 2 = 1.4 points, which is 5.6 ticks at a
-				// 0.25 tick before rounding.
-				Draw.Text(this, "tics1", Instrument.MasterInstrument.RoundToTickSize((dDiff1 + dDiff2) / 2 / TickSize).ToString(), -6, UBT[0]);
+				// 0.25 tick before rounding to 6.
+				Draw.Text(this, "tics1", Math.Round((dDiff1 + dDiff2) / 2 / TickSize, MidpointRounding.AwayFromZero).ToString(), -6, UBT[0]);
 			}
 		}
 
